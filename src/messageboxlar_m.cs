@@ -31,6 +31,7 @@ namespace Kutuphanem
        public static void EkranaDokumVeDataVer(string Yazi, DataTable DataTablo,string Başlık)
        {
            Form form1 = new Form();
+           form1.Text = Başlık;
            try
            {
                SplitContainer Split_container = new SplitContainer();
@@ -88,9 +89,9 @@ namespace Kutuphanem
                grid.Columns[1].Width = 400;
                foreach (System.Collections.DictionaryEntry DE in ex.Data)
                {
-                   grid.Rows.Add();
-                   grid.Rows[grid.Rows.Count - 1].Cells[0].Value = DE.Key;
-                   grid.Rows[grid.Rows.Count - 1].Cells[1].Value = DE.Value;
+                   int satir = grid.Rows.Add();
+                   grid.Rows[satir].Cells[0].Value = DE.Key;
+                   grid.Rows[satir].Cells[1].Value = DE.Value;
                }
                Split_container.Panel2.Controls.Add(grid);
                form1.ShowDialog();
@@ -133,9 +134,9 @@ namespace Kutuphanem
                grid.Columns[1].Width = 400;
                foreach (System.Collections.DictionaryEntry DE in ex.Data)
                {
-                   grid.Rows.Add();
-                   grid.Rows[grid.Rows.Count - 1].Cells[0].Value = DE.Key;
-                   grid.Rows[grid.Rows.Count - 1].Cells[1].Value = DE.Value;
+                   int satir = grid.Rows.Add();
+                   grid.Rows[satir].Cells[0].Value = DE.Key;
+                   grid.Rows[satir].Cells[1].Value = DE.Value;
                }
                Split_container.Panel2.Controls.Add(grid);
                form1.ShowDialog();
@@ -178,9 +179,9 @@ namespace Kutuphanem
                grid.Columns[1].Width = 400;
                foreach (System.Collections.DictionaryEntry DE in ex.Data)
                {
-                   grid.Rows.Add();
-                   grid.Rows[grid.Rows.Count - 1].Cells[0].Value = DE.Key;
-                   grid.Rows[grid.Rows.Count - 1].Cells[1].Value = DE.Value;
+                   int satir = grid.Rows.Add();
+                   grid.Rows[satir].Cells[0].Value = DE.Key;
+                   grid.Rows[satir].Cells[1].Value = DE.Value;
                }
                Split_container.Panel2.Controls.Add(grid);
                form1.ShowDialog();
@@ -223,9 +224,9 @@ namespace Kutuphanem
                grid.Columns[1].Width = 400;
                foreach (System.Collections.DictionaryEntry DE in ex.Data)
                {
-                   grid.Rows.Add();
-                   grid.Rows[grid.Rows.Count - 1].Cells[0].Value = DE.Key;
-                   grid.Rows[grid.Rows.Count - 1].Cells[1].Value = DE.Value;
+                   int satir = grid.Rows.Add();
+                   grid.Rows[satir].Cells[0].Value = DE.Key;
+                   grid.Rows[satir].Cells[1].Value = DE.Value;
                }
                Split_container.Panel2.Controls.Add(grid);
                form1.ShowDialog();
