@@ -9,11 +9,12 @@ namespace Kutuphanem
     public class dovizislemleri
     {
         public static string SonHata;
+        public static string TcmbAdresi = "https://www.tcmb.gov.tr/kurlar/";
         public static string SonBultenTarihi;
 
         public static DataTable GuncelTcmbDovizKurlari()
         {
-            return TcmbXmlIndir("https://www.tcmb.gov.tr/kurlar/today.xml", false, "");
+            return TcmbXmlIndir(TcmbAdresi + "today.xml", false, "");
         }
 
         public static DataTable BelirliTarihTcmbDovizKurlari(int day, int mount, int year, bool mesajgoster)
@@ -22,7 +23,7 @@ namespace Kutuphanem
             string gun = Strings.Right("0" + day.ToString(), 2);
             string yil = Strings.Right("000" + year.ToString(), 4);
 
-            string adres = "https://www.tcmb.gov.tr/kurlar/" + yil + ay + "/" + gun + ay + yil + ".xml";
+            string adres = TcmbAdresi + yil + ay + "/" + gun + ay + yil + ".xml";
             string bosMesaj = gun + " / " + ay + " / " + yil + " Tarihli Kur Bulunamadı.";
 
             return TcmbXmlIndir(adres, mesajgoster, bosMesaj);
@@ -141,7 +142,7 @@ namespace Kutuphanem
 
                     try
                     {
-                        yeniSatir[2] = Convert.ToDouble(stringislem.noktalıdoublevirguldonustur(Hucre(doviz, i, "ForexSelling")));
+                        yeniSatir[2] = Convert.ToDouble(stringislem.noktalıdoublevirguldonustur(Hucre(doviz, i, "ForexBuying")));
                     }
                     catch
                     {
@@ -149,7 +150,7 @@ namespace Kutuphanem
 
                     try
                     {
-                        yeniSatir[3] = Convert.ToDouble(stringislem.noktalıdoublevirguldonustur(Hucre(doviz, i, "ForexBuying")));
+                        yeniSatir[3] = Convert.ToDouble(stringislem.noktalıdoublevirguldonustur(Hucre(doviz, i, "ForexSelling")));
                     }
                     catch
                     {
