@@ -653,10 +653,10 @@ namespace Kutuphanem
 
         private static void AppendSqlTypeLength(StringBuilder query, string data_type, string prec, string scale)
         {
-            // Only decimal gets (prec, scale). Example: prec 18 and scale 2 give "(18 ,2 )". The
-            // character and binary types get (prec), and prec -1 is written as (MAX). Every other
-            // type, numeric included, gets no length at all.
-            if (data_type == "decimal")
+            // decimal and numeric get (prec, scale). Example: prec 18 and scale 2 give "(18 ,2 )".
+            // The character and binary types get (prec), and prec -1 is written as (MAX). Every
+            // other type gets no length at all.
+            if (data_type == "decimal" || data_type == "numeric")
             {
                 query.Append("(" + prec + " ," + scale + " )");
             }
