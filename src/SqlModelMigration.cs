@@ -456,12 +456,12 @@ namespace Kutuphanem
                         string colstat = drcolumn["colstat"].ToString();
                         string isnullable = drcolumn["isnullable"].ToString();
                         string primarykeydir = "";
-                        // When several columns carry a key marker, the last one read wins, so the
-                        // constraint below names only one column.
+                        // Every column that carries a key marker joins the constraint below, in
+                        // column order.
                         try { primarykeydir = drcolumn["primarykeydir"].ToString(); } catch { }
                         if (primarykeydir != "")
                         {
-                            primarykeycolumname = column_name;
+                            primarykeycolumname += (primarykeycolumname == "" ? "" : " ASC, ") + SqlKimlik(column_name);
                         }
 
 
@@ -500,9 +500,9 @@ namespace Kutuphanem
 
                     if (primarykeycolumname != "")
                     {
-                        // The constraint is named PK_ plus the table name. The column is ascending
+                        // The constraint is named PK_ plus the table name. Each column is ascending
                         // and the index is clustered.
-                        tabloCreateSql.Append(" ,CONSTRAINT " + SqlKimlik("PK_" + tableName) + " PRIMARY KEY CLUSTERED (	" + SqlKimlik(primarykeycolumname) + " ASC )WITH (PAD_INDEX  = OFF, STATISTICS_NORECOMPUTE  = OFF, IGNORE_DUP_KEY = OFF, ALLOW_ROW_LOCKS  = ON, ALLOW_PAGE_LOCKS  = ON) ");
+                        tabloCreateSql.Append(" ,CONSTRAINT " + SqlKimlik("PK_" + tableName) + " PRIMARY KEY CLUSTERED (	" + primarykeycolumname + " ASC )WITH (PAD_INDEX  = OFF, STATISTICS_NORECOMPUTE  = OFF, IGNORE_DUP_KEY = OFF, ALLOW_ROW_LOCKS  = ON, ALLOW_PAGE_LOCKS  = ON) ");
                     }
 
 

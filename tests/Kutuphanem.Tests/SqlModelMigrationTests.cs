@@ -89,15 +89,18 @@ namespace Kutuphanem.Tests
         [Fact]
         public void BosHedefeTablolarModeldekiGibiKurulur()
         {
-            string model = KaynakModeli(Kaynak());
+            string kaynak = Kaynak();
+            SqlBellekSunucusu.Calistir(Sunucu, kaynak, "CREATE TABLE Siparis (No int NOT NULL, Satir int NOT NULL, CONSTRAINT PK_Siparis PRIMARY KEY (No, Satir))");
+            string model = KaynakModeli(kaynak);
             string hedef = YeniKatalog();
             SqlModelMigration goc = Goc(hedef, model);
             goc.DatabaseBuild();
 
             Assert.Empty(goc.HataliSorgularVeMEsajlari);
-            Assert.Equal(2, goc.CalistirilanSorgular.Count);
+            Assert.Equal(3, goc.CalistirilanSorgular.Count);
             Assert.StartsWith("CREATE TABLE [Musteri] ( [Id] int IDENTITY(1,1)  NOT NULL, [Ad] nvarchar(50) NOT NULL, [Bakiye] decimal(18 ,2 ) NOT NULL, [Notu] nvarchar(MAX) NULL ,CONSTRAINT [PK_Musteri] PRIMARY KEY CLUSTERED (	[Id] ASC )", goc.CalistirilanSorgular[0]);
-            Assert.StartsWith("CREATE TABLE [Urun] ( [Kod] varchar(20) NOT NULL, [Fiyat] numeric(10 ,3 ) NULL ,CONSTRAINT [PK_Urun]", goc.CalistirilanSorgular[1]);
+            Assert.StartsWith("CREATE TABLE [Siparis] ( [No] int NOT NULL, [Satir] int NOT NULL ,CONSTRAINT [PK_Siparis] PRIMARY KEY CLUSTERED (	[No] ASC, [Satir] ASC )", goc.CalistirilanSorgular[1]);
+            Assert.StartsWith("CREATE TABLE [Urun] ( [Kod] varchar(20) NOT NULL, [Fiyat] numeric(10 ,3 ) NULL ,CONSTRAINT [PK_Urun]", goc.CalistirilanSorgular[2]);
 
             Assert.Equal(ModelKolonlari(model), ModelKolonlari(KaynakModeli(hedef)));
         }
