@@ -97,7 +97,7 @@ namespace Kutuphanem
                {
                    DataRow resultRow = result.NewRow();
                    resultRow[0] = Satirkayıt;
-                   DataRow[] selectRows = tablo.Select(columnY + "='" + Satirkayıt.Replace("'", "''") + "'");
+                   DataRow[] selectRows = tablo.Select("[" + columnY.Replace("\\", "\\\\").Replace("]", "\\]") + "]='" + Satirkayıt.Replace("'", "''") + "'");
                    foreach (DataRow onerow in selectRows)
                    {
                        string kolondegeri = onerow[columnX].ToString();
@@ -113,7 +113,8 @@ namespace Kutuphanem
                                    }
                                    catch
                                    {
-                                       resultRow[kolondegeri] = onerow[veri_z];
+                                       if (resultRow[kolondegeri].ToString() == "")
+                                           resultRow[kolondegeri] = onerow[veri_z];
                                    }
                                }
                                else

@@ -32,7 +32,7 @@ namespace Kutuphanem.Tests
         {
             DataTable t = new DataTable();
             t.Columns.Add("ay");
-            t.Columns.Add("urun");
+            t.Columns.Add("ürün adı");
             t.Columns.Add("tutar");
             t.Rows.Add("Ocak", "elma", "5");
             t.Rows.Add("Subat", "elma", "7");
@@ -44,14 +44,16 @@ namespace Kutuphanem.Tests
         [Fact]
         public void Piyot1XeGoreYdenZyiToplarVeBoslariDoldurur()
         {
-            DataTable r = piyot_tablo_islemleri.piyot_tablo_1(Satislar(), "ay", "urun", "tutar", "-", true);
+            DataTable t = Satislar();
+            t.Rows.Add("Ocak", "elma", "");
+            DataTable r = piyot_tablo_islemleri.piyot_tablo_1(t, "ay", "ürün adı", "tutar", "-", true);
 
-            Assert.Equal(new[] { "urun", "Ocak", "Subat" }, new[] { r.Columns[0].ColumnName, r.Columns[1].ColumnName, r.Columns[2].ColumnName });
+            Assert.Equal(new[] { "ürün adı", "Ocak", "Subat" }, new[] { r.Columns[0].ColumnName, r.Columns[1].ColumnName, r.Columns[2].ColumnName });
             Assert.Equal(2, r.Rows.Count);
             Assert.Equal(new object[] { "elma", "8", "7" }, r.Rows[0].ItemArray);
             Assert.Equal(new object[] { "armut", "2", "-" }, r.Rows[1].ItemArray);
 
-            DataTable sonDeger = piyot_tablo_islemleri.piyot_tablo_1(Satislar(), "ay", "urun", "tutar", "", false);
+            DataTable sonDeger = piyot_tablo_islemleri.piyot_tablo_1(Satislar(), "ay", "ürün adı", "tutar", "", false);
             Assert.Equal(new object[] { "elma", "3", "7" }, sonDeger.Rows[0].ItemArray);
             Assert.Equal("", sonDeger.Rows[1]["Subat"].ToString());
         }
@@ -60,7 +62,7 @@ namespace Kutuphanem.Tests
         public void Piyot1YVeyaZVerilmezseHataVerir()
         {
             Assert.Throws<Exception>(() => piyot_tablo_islemleri.piyot_tablo_1(Satislar(), "ay", "", "tutar", "", false));
-            Assert.Throws<Exception>(() => piyot_tablo_islemleri.piyot_tablo_1(Satislar(), "ay", "urun", "", "", false));
+            Assert.Throws<Exception>(() => piyot_tablo_islemleri.piyot_tablo_1(Satislar(), "ay", "ürün adı", "", "", false));
         }
 
         [Fact]
