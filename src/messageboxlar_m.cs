@@ -49,6 +49,7 @@ namespace Kutuphanem
                grid.DataSource = DataTablo;
                Split_container.Panel2.Controls.Add(grid);
                form1.ShowDialog();
+               form1.Dispose();
            }
            catch(Exception ex)
            {
@@ -95,6 +96,7 @@ namespace Kutuphanem
                }
                Split_container.Panel2.Controls.Add(grid);
                form1.ShowDialog();
+               form1.Dispose();
            }
            catch (Exception mex)
            {
@@ -140,6 +142,7 @@ namespace Kutuphanem
                }
                Split_container.Panel2.Controls.Add(grid);
                form1.ShowDialog();
+               form1.Dispose();
            }
            catch (Exception mex)
            {
@@ -185,6 +188,7 @@ namespace Kutuphanem
                }
                Split_container.Panel2.Controls.Add(grid);
                form1.ShowDialog();
+               form1.Dispose();
            }
            catch (Exception mex)
            {
@@ -230,6 +234,7 @@ namespace Kutuphanem
                }
                Split_container.Panel2.Controls.Add(grid);
                form1.ShowDialog();
+               form1.Dispose();
            }
            catch (Exception mex)
            {
