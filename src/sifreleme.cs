@@ -9,9 +9,7 @@ namespace Kutuphanem
    {
        MD5CryptoServiceProvider md5 = new MD5CryptoServiceProvider();
        byte[] retVal = md5.ComputeHash(ToByteArray(sifrelenecek_string));
-       string name = BitConverter.ToString(retVal);
-       name = name.Replace("-", "-");
-       return name;
+       return BitConverter.ToString(retVal);
    }
    private static byte[] ToByteArray(object value)
    {
