@@ -17,9 +17,9 @@ namespace Kutuphanem
             return TcmbXmlIndir(TcmbAdresi + "today.xml", false, "");
         }
 
-        public static DataTable BelirliTarihTcmbDovizKurlari(int day, int mount, int year, bool mesajgoster)
+        public static DataTable BelirliTarihTcmbDovizKurlari(int day, int month, int year, bool mesajgoster)
         {
-            string ay = Strings.Right("0" + mount.ToString(), 2);
+            string ay = Strings.Right("0" + month.ToString(), 2);
             string gun = Strings.Right("0" + day.ToString(), 2);
             string yil = Strings.Right("000" + year.ToString(), 4);
 
