@@ -418,9 +418,9 @@ namespace Kutuphanem
                 DataTable res = new DataTable();
                 // The match is on the table name only, so a table of that name in any schema
                 // counts as present.
-                SqlDataAdapter dr_column = new SqlDataAdapter("SELECT name FROM sys.tables where name=@P1 ", sqlconnection);
-                dr_column.SelectCommand.Parameters.AddWithValue("@P1", tableName);
-                dr_column.Fill(res);
+                SqlDataAdapter tableda = new SqlDataAdapter("SELECT name FROM sys.tables where name=@P1 ", sqlconnection);
+                tableda.SelectCommand.Parameters.AddWithValue("@P1", tableName);
+                tableda.Fill(res);
 
 
                 /// SQL Table Yok ise Model.dbm erdeki Tabloları Oluştur 
