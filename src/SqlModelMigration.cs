@@ -584,12 +584,11 @@ namespace Kutuphanem
                                     if (isnullable == "0") tipQuery.Append(" NOT NULL"); else tipQuery.Append(" NULL");
                                     SqlKomutuCalistir(sqlconnection, tipQuery.ToString(), "Sorgu TabLo Kolon Güncelleme");
                                 }
-                                string modelColstat = drcolumn["colstat"].ToString();
                                 // Identity is applied only when the model marks the column as
                                 // identity and the target reports it is not. If the model type
                                 // cannot carry identity, the target's type is passed instead, and
                                 // the called method rejects it when that type cannot either.
-                                if (ModelKolonIdentity(modelColstat) && SqlKolonIdentityDurumu(sqlconnection, tableName, column_name) == 0)
+                                if (ModelKolonIdentity(colstat) && SqlKolonIdentityDurumu(sqlconnection, tableName, column_name) == 0)
                                 {
                                     string identityTip = IdentityDestekliVeriTipi(data_type) ? data_type : sqlKolonTipi;
                                     IdentityKolonunuUygula(sqlconnection, tableName, column_name, identityTip, prec, scale);
